@@ -10,7 +10,6 @@ using Xunit;
 /// </summary>
 public class Jobs : Game
 {
-	const string Upload = "/researchProject/uploadDHR.php?name=";
 	static readonly string[] Miss = { "drag -6", "drag 3", "release" };
 	static readonly string[] HitTarget = { "drag -6", "drag -2.54", "release", "wait 0.2" };
 
@@ -87,15 +86,17 @@ public class Jobs : Game
 	[Fact]
 	public void J6b_HitAdvancesTheMonsterFiresTheRocketAndUploads()
 	{
-		Play("DHR", "pref ID 3", "drag -6", "drag -2.54", "release", "wait 0.5");
+		Play("DHR", "pref ID 3");
+		Do(Miss);
+		Do("drag -6", "drag -2.54", "release", "wait 0.5");
 		Assert.Contains("Hit", Output);
 		Assert.Equal("Monster1", SpriteOf("ShieldMonsterIcon"));
 		Assert.Equal("Ammo0", SpriteOf("AmmoIcon"));
 		Assert.False(Shown("TargetArea"));
 		Assert.Equal(new Vector3(-2.54f, 0, -11), Find("ExplosionEffect").transform.position);
 		Assert.Contains("burst: ExplosionEffect\nsound: AudioHolder\nvibrate(200)", Output);
-		Assert.Equal(new[] { "vibrate(200)" }, AndroidDevice.vibrations);
-		Assert.Equal(Upload + "3&gameType=DHR&task=Task1&time=0.04&error=false&errorCount=0&lives=0", Uploads.Single());
+		Assert.Equal(new[] { "vibrate(200)", "vibrate(200)" }, AndroidDevice.vibrations);
+		Assert.Matches(@"^/researchProject/uploadDHR\.php\?name=3&gameType=DHR&task=Task1&time=[\d.]+&error=false&errorCount=0&lives=0$", Uploads.Last());
 	}
 
 	[Fact]

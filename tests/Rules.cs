@@ -9,12 +9,12 @@ public class Rules : Game
 	// Another tablet's metrics, as the protected setters allow.
 	class Tablet : DisplayMetricsAndroid
 	{
-		public static void Set(float xdpi, int densityDpi)
+		public static void Set(float xdpi, int densityDpi, int widthPixels = 1280, int heightPixels = 800)
 		{
 			XDPI = xdpi;
 			DensityDPI = densityDpi;
-			WidthPixels = 1280;
-			HeightPixels = 800;
+			WidthPixels = widthPixels;
+			HeightPixels = heightPixels;
 		}
 	}
 
@@ -23,6 +23,9 @@ public class Rules : Game
 	{
 		Play("DHR", "wait 0.02");
 		DHRLevelChanger level = Object.FindObjectsOfType<DHRLevelChanger>()[0];
+		// What was read from the device, for the tests that come after.
+		float xdpi = DisplayMetricsAndroid.XDPI;
+		int density = DisplayMetricsAndroid.DensityDPI, width = DisplayMetricsAndroid.WidthPixels, height = DisplayMetricsAndroid.HeightPixels;
 		try
 		{
 			// Screen.dpi is 160, so the banded densities work from 160 / 0.3937 = 406.4 pixels a cm.
@@ -46,7 +49,7 @@ public class Rules : Game
 		}
 		finally
 		{
-			Tablet.Set(160, 160);
+			Tablet.Set(xdpi, density, width, height);
 		}
 	}
 
