@@ -7,10 +7,6 @@ using UnityEngine;
 /// </summary>
 public static class Levels
 {
-	// Target and start-area sizes in millimetres, across the size bands of targetSizeCalc.
-	static readonly float[] taskSizes = { 3, 6, 9, 12, 20, 30, 45 };
-	const float startAreaSize = 2;
-
 	// A 1280 x 800 tablet at 160 dpi.
 	public static void SetUpTablet()
 	{
@@ -81,14 +77,15 @@ public static class Levels
 		level.Ammos = Sprites("Ammo", 3);
 		level.lives = Sprites("Lives", 5);
 		level.monsterLives = Sprites("Monster", 8);
-		level.TS1 = taskSizes[0];
-		level.TS2 = taskSizes[1];
-		level.TS3 = taskSizes[2];
-		level.TS4 = taskSizes[3];
-		level.TS5 = taskSizes[4];
-		level.TS6 = taskSizes[5];
-		level.TS7 = taskSizes[6];
-		level.saSize = startAreaSize;
+		// Target and start-area sizes in millimetres, across the size bands of targetSizeCalc.
+		level.TS1 = 3f;
+		level.TS2 = 6f;
+		level.TS3 = 9f;
+		level.TS4 = 12f;
+		level.TS5 = 20f;
+		level.TS6 = 30f;
+		level.TS7 = 45f;
+		level.saSize = 2f;
 		return level;
 	}
 

@@ -23,8 +23,9 @@ namespace UnityEngine
 			levels[name] = build;
 		}
 
-		// One frame: the time moves on, bodies move, Start and Update run on each live behaviour in
-		// the order they were added, coroutines go on, then destroys and a pending level load happen.
+		// One frame: a level that the host asked for between frames loads first; the time moves on,
+		// bodies move, Start and Update run on each live behaviour in the order they were added,
+		// coroutines go on, then destroys and a level load asked for in the frame happen.
 		public static void PlayFrame(float seconds)
 		{
 			if (pendingLevel != null)

@@ -31,7 +31,7 @@ namespace UnityEngine
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			GameObject copy = new GameObject(source.name + "(Clone)");
 			Object result = copy;
-			foreach (Component c in source.components.ToList())
+			foreach (Component c in source.components)
 			{
 				Component clone = c is Transform ? copy.transform : copy.Attach((Component)c.MemberwiseClone());
 				if (ReferenceEquals(c, original))
