@@ -27,8 +27,8 @@ public static class Levels
 			level.rocket = Rocket("MonsterRocket");
 			level.rocketPlayer = Rocket("PlayerRocket");
 		});
-		Engine.AddLevel("DHR2", () => BuildDHR<DHRLevelChanger2>().path = "pretest.txt");
-		Engine.AddLevel("DHR3", () => BuildDHR<DHRLevelChanger3>().path = "pretest.txt");
+		Engine.AddLevel("DHR2", () => BuildDHR<DHRLevelChanger2>());
+		Engine.AddLevel("DHR3", () => BuildDHR<DHRLevelChanger3>());
 		Engine.AddLevel("Menu", () =>
 		{
 			GameObject camera = new GameObject("Main Camera");
@@ -45,7 +45,7 @@ public static class Levels
 		{
 			uploadToServer upload = new GameObject("Uploader").AddComponent<uploadToServer>();
 			upload.deathCaller = 1;
-			upload.url = server + "/researchProject/upload.php?name=";
+			upload.url = server + "/researchProject/upload.php";
 		});
 	}
 

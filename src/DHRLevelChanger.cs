@@ -606,7 +606,7 @@ public class DHRLevelChanger : MonoBehaviour {
 				eksplosionEffect1.GetComponent<ParticleSystem> ().Play ();
 				deadAudio.GetComponent<AudioSource>().Play();
 				
-				Destroy (rocketClone);
+				Destroy (rocketClone.gameObject);
 				rocketpeX = rocketClone.transform.position.x;
 
 				LivesChanger (livesCounter);
@@ -641,6 +641,7 @@ public class DHRLevelChanger : MonoBehaviour {
 				
 				goalCube.GetComponent<Renderer> ().enabled = false;
 				
+				Destroy (rocketClone1.gameObject);
 				// Clearing the reference makes this impact run only once per shot.
 				rocketClone1 = null;
 				
@@ -677,17 +678,17 @@ public class DHRLevelChanger : MonoBehaviour {
 					vCube.gameObject.GetComponent<Renderer>().material.color = new Color32(0,255,0,1);
 					FireRocketPlayer();
 					
-					//encode failCounter to a variable
-					failCounter = 0;
-					
 					//make call to server
 					StartCoroutine (contactServer (currentTask, failed, timer, failCounter, livesCounter));
+					
+					//encode failCounter to a variable
+					failCounter = 0;
 					
 					timerStarted = 0;
 
 					AmmoChanger(failCounter);
 					// The seventh hit shows the final monster sprite.
-					if (taskNumber == 7)
+					if (taskNumber == 8)
 					{
 						MonsterLivesChanger (8);
 					}
@@ -741,21 +742,24 @@ public class DHRLevelChanger : MonoBehaviour {
 								
 							}
 							// The third miss skips the task, costs a life and makes the monster
-							// fire. The miss counter starts again.
+							// fire.
 							if (failCounter == 3) {
 								
 								taskNumber++;
 								livesCounter++;
 								
 								FireRocketMonster();
-
-								failCounter = 0;
-								AmmoChanger(failCounter);
 							
 							}
 
 							// Every miss outside the start area uploads, including the third.
 							StartCoroutine (contactServer (currentTask, failed, timer, failCounter, livesCounter));
+
+							// Once the third miss is sent, the miss counter starts again.
+							if (failCounter == 3) {
+								failCounter = 0;
+								AmmoChanger(failCounter);
+							}
 							
 							
 							currentTask = "noTask";
@@ -931,12 +935,12 @@ public class DHRLevelChanger : MonoBehaviour {
 			}
 
 
-			// After the seventh task the monster is killed. This repeats each frame while the cube
-			// stays in the start area.
+			// After the seventh task the monster is killed, once: taskNumber then moves past 8.
 			if(taskNumber == 8)
 			{
 
 				MonsterLivesChanger(7);
+				taskNumber++;
 			}
 		}
 		

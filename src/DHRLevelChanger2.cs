@@ -73,6 +73,9 @@ public class DHRLevelChanger2 : MonoBehaviour
 		targetOffset = scaleFactor / 2;
 		vCube.GetComponent<Renderer> ().enabled = false;
 		monsterSprite.transform.position = new Vector3 (monsterSprite.transform.position.x + targetOffset,goalCube.transform.position.y,goalCube.transform.position.z);
+		// Android has no D: drive: the file goes to the app's own data folder there.
+		if (Application.platform == RuntimePlatform.Android)
+			path = Path.Combine (Application.persistentDataPath, "pretest.txt");
 	}
 
 	public void AmmoChanger (int failCounter)
@@ -194,7 +197,7 @@ public class DHRLevelChanger2 : MonoBehaviour
 			timerStop = Time.time - timer;									
 			failCounter = 0;
 			AmmoChanger (failCounter);
-			if (taskNumber == 7)
+			if (taskNumber == 8)
 				MonsterLivesChanger (8);
 
 			using (StreamWriter writer = File.AppendText( path ))			// Writes data to txt file
@@ -216,7 +219,7 @@ public class DHRLevelChanger2 : MonoBehaviour
 		}
 		// Leaving the start zone while a target is active counts as a miss, but only if the hit
 		// test above did not already end the task this frame.
-		if (!(pos > sa - saSize/scaleFactor && pos < sa + saSize/scaleFactor)) 		// Fail hit
+		if (!(pos > sa - saSize/scaleFactor/2 && pos < sa + saSize/scaleFactor/2)) 		// Fail hit
 		{
 			if (taskActive) 
 			{
@@ -253,7 +256,7 @@ public class DHRLevelChanger2 : MonoBehaviour
 		// Being inside the start zone starts the target matching taskNumber. This runs every frame
 		// while the marker stays there, so the target is rebuilt and another Start line is written
 		// each frame, and timer keeps moving to the latest frame.
-		if (pos > sa - saSize/scaleFactor && pos < sa + saSize/scaleFactor)
+		if (pos > sa - saSize/scaleFactor/2 && pos < sa + saSize/scaleFactor/2)
 		{///////////////////Task 1
 			// Promotes 0 to 1 in the same frame, so the Task 1 block below starts at once.
 			if (taskNumber == 0) {

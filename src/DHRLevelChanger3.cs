@@ -70,6 +70,9 @@ public class DHRLevelChanger3 : MonoBehaviour
 		targetOffset = scaleFactor / 2;
 		vCube.GetComponent<Renderer> ().enabled = false;
 		monsterSprite.transform.position = new Vector3 (monsterSprite.transform.position.x + targetOffset,goalCube.transform.position.y,goalCube.transform.position.z);
+		// Android has no D: drive: the file goes to the app's own data folder there.
+		if (Application.platform == RuntimePlatform.Android)
+			path = Path.Combine (Application.persistentDataPath, "pretest.txt");
 	}
 
 	public void AmmoChanger (int failCounter)
@@ -191,7 +194,7 @@ public class DHRLevelChanger3 : MonoBehaviour
 			failCounter = 0;
 			AmmoChanger (failCounter);
 			// 8 hits the default case and clears the monster icon.
-			if (taskNumber == 7)
+			if (taskNumber == 8)
 				MonsterLivesChanger (8);
 
 			using (StreamWriter writer = File.AppendText( path ))			// Writes data to txt file
@@ -213,7 +216,7 @@ public class DHRLevelChanger3 : MonoBehaviour
 		}
 		// A miss is counted only when the marker leaves the start zone with a target still active,
 		// after the hit test has had its chance this frame.
-		if (!(pos > sa - saSize/scaleFactor && pos < sa + saSize/scaleFactor)) 		// Fail hit
+		if (!(pos > sa - saSize/scaleFactor/2 && pos < sa + saSize/scaleFactor/2)) 		// Fail hit
 		{
 			if (taskActive) 
 			{
@@ -247,7 +250,7 @@ public class DHRLevelChanger3 : MonoBehaviour
 
 		// While the marker is in the zone this block runs every frame, so each frame rewrites the
 		// target and appends another Start line to the file.
-		if (pos > sa - saSize/scaleFactor && pos < sa + saSize/scaleFactor)
+		if (pos > sa - saSize/scaleFactor/2 && pos < sa + saSize/scaleFactor/2)
 		{///////////////////Task 1
 			if (taskNumber == 0) {
 				taskNumber = 1;

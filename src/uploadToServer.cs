@@ -19,7 +19,7 @@ public class uploadToServer : MonoBehaviour {
 	IEnumerator run () {
 		Debug.Log ("kom her ind2");
 		highScore = PlayerPrefs.GetInt(highScoreKey, 0);
-		url = url + username + "&score=" + highScore;
+		url = url + "?name=" + username + "&score=" + highScore;
 		WWW www = new WWW(url);
 		// Wait until the download is done
 		yield return www; 

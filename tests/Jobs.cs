@@ -96,7 +96,8 @@ public class Jobs : Game
 		Assert.Equal(new Vector3(-2.54f, 0, -11), Find("ExplosionEffect").transform.position);
 		Assert.Contains("burst: ExplosionEffect\nsound: AudioHolder\nvibrate(200)", Output);
 		Assert.Equal(new[] { "vibrate(200)", "vibrate(200)" }, AndroidDevice.vibrations);
-		Assert.Matches(@"^/researchProject/uploadDHR\.php\?name=3&gameType=DHR&task=Task1&time=[\d.]+&error=false&errorCount=0&lives=0$", Uploads.Last());
+		// The hit is sent with the misses before it.
+		Assert.Matches(@"^/researchProject/uploadDHR\.php\?name=3&gameType=DHR&task=Task1&time=[\d.]+&error=false&errorCount=1&lives=0$", Uploads.Last());
 	}
 
 	[Fact]
@@ -128,7 +129,8 @@ public class Jobs : Game
 		Assert.True(Find("ExplosionEffect1").transform.position.x < -6);
 		Assert.Equal("Lives1", SpriteOf("LivesIcon"));
 		Assert.Equal("Ammo0", SpriteOf("AmmoIcon"));
-		Assert.EndsWith("&errorCount=0&lives=1", Uploads.Last());
+		Assert.EndsWith("&errorCount=3&lives=1", Uploads.Last());
+		Assert.Null(Find("MonsterRocket(Clone)"));
 
 		Do(Miss);
 		Assert.Matches(@"&task=Task2&time=[\d.]+&error=true&errorCount=1&lives=1$", Uploads.Last());
@@ -183,6 +185,10 @@ public class Jobs : Game
 	[Fact]
 	public void J7_PretestLogsStartAndStopAndLoadsDHR3()
 	{
+		// Just past the start zone's drawn edge (2 mm: 0.098 wide) the target is missed.
+		Play("DHR2", "drag -6", "drag -5.93");
+		Assert.Equal("Ammo1", SpriteOf("AmmoIcon"));
+
 		File.Delete("pretest.txt");
 		Play("DHR2", "drag -6", "drag 4.16");
 		Assert.Equal(new[] { " ", "Task1 Start 0.04 ", "Task1 Stop 0.02" }, File.ReadAllLines("pretest.txt"));
@@ -202,6 +208,9 @@ public class Jobs : Game
 	[Fact]
 	public void J8_SecondPretestLoadsHighscoreAfterTheSeventhTarget()
 	{
+		Play("DHR3", "drag -6", "drag -5.93");
+		Assert.Equal("Ammo1", SpriteOf("AmmoIcon"));
+
 		File.Delete("pretest.txt");
 		Play("DHR3");
 		for (int task = 1; task <= 7; task++)

@@ -58,6 +58,12 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 		public static string loadedLevelName { get; internal set; } = "";
 
+		// The app's own data folder: the working folder here.
+		public static string persistentDataPath
+		{
+			get { return Environment.CurrentDirectory; }
+		}
+
 		// Takes effect at the end of the frame.
 		public static void LoadLevel(string name)
 		{
