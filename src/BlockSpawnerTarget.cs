@@ -13,18 +13,18 @@ public class BlockSpawnerTarget : MonoBehaviour {
 	{
 		
 		float cameraSize = Camera.main.orthographicSize;
-		float screenRatio = (float)Camera.main.aspect * cameraSize;
+		float halfWidth = (float)Camera.main.aspect * cameraSize;
 		
 		
 		
-		Vector3 buttom_right_corner = new Vector3(screenRatio, cameraSize, 0) + Camera.main.transform.position;
+		Vector3 top_right_corner = new Vector3(halfWidth, cameraSize, 0) + Camera.main.transform.position;
 		Vector3 cube_size = gameObject.GetComponent<SpriteRenderer>().bounds.size;
 		
 		//Task Cube
-		buttom_right_corner += new Vector3(-cube_size.x, -cube_size.y/2-1, 0);
+		top_right_corner += new Vector3(-cube_size.x, -cube_size.y/2-1, 0);
 		// Unlike the start area, the sprite is shifted a full width left, so it sits inside the
 		// right edge.
-		transform.position = buttom_right_corner;
+		transform.position = top_right_corner;
 		
 	}
 }
