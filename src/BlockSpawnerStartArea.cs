@@ -13,7 +13,7 @@ public class BlockSpawnerStartArea : MonoBehaviour {
 	{
 		
 		float cameraSize = Camera.main.orthographicSize;
-		float halfWidth = (float)Camera.main.aspect * cameraSize;
+		float halfWidth = Camera.main.aspect * cameraSize;
 	
 		// Orthographic half-height times aspect gives half-width, so this is the camera's
 		// top-right world corner. It is recomputed every frame to follow the camera.

@@ -13,7 +13,7 @@ public class BlockSpawnerTarget : MonoBehaviour {
 	{
 		
 		float cameraSize = Camera.main.orthographicSize;
-		float halfWidth = (float)Camera.main.aspect * cameraSize;
+		float halfWidth = Camera.main.aspect * cameraSize;
 		
 		
 		
