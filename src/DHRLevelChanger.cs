@@ -595,19 +595,19 @@ public class DHRLevelChanger : MonoBehaviour {
 		//Here's where the monster's projectile reaches the player
 		if (rocketClone != null) 
 		{
-			float rocketpeX = rocketClone.transform.position.x; 
+			float monsterRocketPosX = rocketClone.transform.position.x; 
 
 			// The monster rocket counts as arrived once it passes left of the start area's x.
-			if (rocketpeX < startingArea) 
+			if (monsterRocketPosX < startingArea) 
 			{
 				
 				
-				eksplosionEffect1.transform.localPosition = new Vector3 (rocketpeX, saCube.transform.position.y, -11);
+				eksplosionEffect1.transform.localPosition = new Vector3 (monsterRocketPosX, saCube.transform.position.y, -11);
 				eksplosionEffect1.GetComponent<ParticleSystem> ().Play ();
 				deadAudio.GetComponent<AudioSource>().Play();
 				
 				Destroy (rocketClone.gameObject);
-				rocketpeX = rocketClone.transform.position.x;
+				monsterRocketPosX = rocketClone.transform.position.x;
 
 				LivesChanger (livesCounter);
 		
@@ -621,13 +621,13 @@ public class DHRLevelChanger : MonoBehaviour {
 		if (rocketClone1 != null) 
 		{
 			
-			float rocketPlayer = rocketClone1.transform.position.x;
+			float playerRocketPosX = rocketClone1.transform.position.x;
 
 			
 			// The player rocket counts as arrived once it passes right of the control cube.
-			if (rocketPlayer > cCube.transform.position.x) 
+			if (playerRocketPosX > cCube.transform.position.x) 
 			{
-				rocketPlayer = rocketClone1.transform.position.x;
+				playerRocketPosX = rocketClone1.transform.position.x;
 				
 				SpriteRenderer sri = rocketClone1.GetComponent<SpriteRenderer> ();
 				sri.enabled = false;
