@@ -607,7 +607,6 @@ public class DHRLevelChanger : MonoBehaviour {
 				deadAudio.GetComponent<AudioSource>().Play();
 				
 				Destroy (rocketClone.gameObject);
-				monsterRocketPosX = rocketClone.transform.position.x;
 
 				LivesChanger (livesCounter);
 		
@@ -627,7 +626,6 @@ public class DHRLevelChanger : MonoBehaviour {
 			// The player rocket counts as arrived once it passes right of the control cube.
 			if (playerRocketPosX > cCube.transform.position.x) 
 			{
-				playerRocketPosX = rocketClone1.transform.position.x;
 				
 				SpriteRenderer sri = rocketClone1.GetComponent<SpriteRenderer> ();
 				sri.enabled = false;
