@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job of shared/jobs.md, each asserting what that job must show.
+/// One test a job of the game, each asserting what that job must show.
 /// </summary>
 public class Jobs : Game
 {
@@ -14,7 +14,7 @@ public class Jobs : Game
 	static readonly string[] HitTarget = { "drag -6", "drag -2.54", "release", "wait 0.2" };
 
 	[Fact]
-	public void J1_AboutButtonLoadsAboutOnlyWhenTouched()
+	public void AboutButtonLoadsAboutOnlyWhenTouched()
 	{
 		Play("Menu", "tap 100 100");
 		Assert.Equal("Menu", Application.loadedLevelName);
@@ -23,7 +23,7 @@ public class Jobs : Game
 	}
 
 	[Fact]
-	public void J2_MusicIsKeptOnceAcrossLevelsAndDroppedInDHRAtFourLives()
+	public void MusicIsKeptOnceAcrossLevelsAndDroppedInDHRAtFourLives()
 	{
 		Play("DHR", "wait 0.02");
 		BackgroundMusic kept = BackgroundMusic.Instance;
@@ -36,7 +36,7 @@ public class Jobs : Game
 	}
 
 	[Fact]
-	public void J3_SecondMusicCopyIsRemovedOnItsFirstUpdate()
+	public void SecondMusicCopyIsRemovedOnItsFirstUpdate()
 	{
 		Play("Menu", "wait 0.02");
 		BackgroundMusic2 kept = BackgroundMusic2.Instance;
@@ -46,7 +46,7 @@ public class Jobs : Game
 	}
 
 	[Fact]
-	public void J4_StartAreaBlockFollowsTheCamerasTopRightCorner()
+	public void StartAreaBlockFollowsTheCamerasTopRightCorner()
 	{
 		// Orthographic size 5 on a 1280 x 800 screen: the corner is (8, 5); the block is 1 x 1.
 		Play("Menu", "wait 0.02");
@@ -57,14 +57,14 @@ public class Jobs : Game
 	}
 
 	[Fact]
-	public void J5_TargetBlockStandsItsWidthInsideTheCorner()
+	public void TargetBlockStandsItsWidthInsideTheCorner()
 	{
 		Play("Menu", "wait 0.02");
 		Assert.Equal(new Vector3(7, 3.5f, -10), Find("TargetBlock").transform.position);
 	}
 
 	[Fact]
-	public void J6a_StartAreaArmsTheTaskOnceAndPlacesTheTarget()
+	public void StartAreaArmsTheTaskOnceAndPlacesTheTarget()
 	{
 		Play("DHR");
 		Do(HitTarget);
@@ -84,7 +84,7 @@ public class Jobs : Game
 	}
 
 	[Fact]
-	public void J6b_HitAdvancesTheMonsterFiresTheRocketAndUploads()
+	public void HitAdvancesTheMonsterFiresTheRocketAndUploads()
 	{
 		Play("DHR", "pref ID 3");
 		Do(Miss);
@@ -101,7 +101,7 @@ public class Jobs : Game
 	}
 
 	[Fact]
-	public void J6c_ReleaseAwayFromTargetAndStartAreaIsAMiss()
+	public void ReleaseAwayFromTargetAndStartAreaIsAMiss()
 	{
 		Play("DHR", "drag -6", "drag -6.3", "release");
 		Assert.DoesNotContain("Fail hit", Output);
@@ -116,7 +116,7 @@ public class Jobs : Game
 	}
 
 	[Fact]
-	public void J6d_ThirdMissSkipsTheTaskAndTheMonsterTakesALife()
+	public void ThirdMissSkipsTheTaskAndTheMonsterTakesALife()
 	{
 		Play("DHR");
 		Do(Miss);
@@ -137,7 +137,7 @@ public class Jobs : Game
 	}
 
 	[Fact]
-	public void J6e_FifthLifeLostEndsTheGameByID()
+	public void FifthLifeLostEndsTheGameByID()
 	{
 		Play("DHR", "pref ID 2", "pref LivesDHR 4");
 		Do(Miss);
@@ -156,7 +156,7 @@ public class Jobs : Game
 	}
 
 	[Fact]
-	public void J6f_SeventhHitKillsTheMonsterAndReloadsDHR()
+	public void SeventhHitKillsTheMonsterAndReloadsDHR()
 	{
 		Play("DHR", "pref LivesDHR 2");
 		for (int i = 0; i < 7; i++)
@@ -175,7 +175,7 @@ public class Jobs : Game
 	}
 
 	[Fact]
-	public void J6g_StartAreaSizeFollowsTheTabletsDensity()
+	public void StartAreaSizeFollowsTheTabletsDensity()
 	{
 		// 2 mm at 160 dpi, in the band up to 3.03 mm: 160 / 0.3937 / 2 / 100 * 1.39.
 		Play("DHR", "wait 0.02");
@@ -183,7 +183,7 @@ public class Jobs : Game
 	}
 
 	[Fact]
-	public void J7_PretestLogsStartAndStopAndLoadsDHR3()
+	public void PretestLogsStartAndStopAndLoadsDHR3()
 	{
 		// Just past the start zone's drawn edge (2 mm: 0.098 wide) the target is missed.
 		Play("DHR2", "drag -6", "drag -5.93");
@@ -206,7 +206,7 @@ public class Jobs : Game
 	}
 
 	[Fact]
-	public void J8_SecondPretestLoadsHighscoreAfterTheSeventhTarget()
+	public void SecondPretestLoadsHighscoreAfterTheSeventhTarget()
 	{
 		Play("DHR3", "drag -6", "drag -5.93");
 		Assert.Equal("Ammo1", SpriteOf("AmmoIcon"));
@@ -223,7 +223,7 @@ public class Jobs : Game
 	}
 
 	[Fact]
-	public void J9_HighscoreIsUploadedOnce()
+	public void HighscoreIsUploadedOnce()
 	{
 		Play("Highscore", "pref HighScore 42", "wait 0.02");
 		Assert.Equal(new[] { "/researchProject/upload.php?name=Test&score=42" }, Uploads);
